@@ -189,6 +189,10 @@ public class Computer {
 		bool canMove = true;
 		bool myMove = false;
 		if (isDama (chip, currentState)) {
+			// A dama moves along its diagonals only.
+			if (Mathf.Abs (pos / 10 - chip / 10) != Mathf.Abs (pos % 10 - chip % 10)) {
+				return false;
+			}
 			string upOrDown = string.Empty;
 			string leftOrRight = string.Empty;
 
@@ -252,6 +256,9 @@ public class Computer {
 	public static bool canTakeChip(int chip, int pos, string[,] currentState) {
 		bool canTake = false;
 		if (isDama (chip, currentState)) {
+			if (Mathf.Abs (pos / 10 - chip / 10) != Mathf.Abs (pos % 10 - chip % 10)) {
+				return false;
+			}
 			string chipValue = currentState[chip / 10, chip % 10];
 
 			// Per-step offset along the diagonal, e.g. chip 11 to pos 44 gives (44 - 11) / 3 = 11.
@@ -264,8 +271,8 @@ public class Computer {
 			while (newPosition != pos) {
 				newPosition += addedNumber;
 				string chipAtNewPosition = currentState [newPosition / 10, newPosition % 10];
-				if (chipAtNewPosition != string.Empty || chipAtNewPosition != "+") {
-					if (chipAtNewPosition != chipValue || chipAtNewPosition != chipValue.ToLower ()) {
+				if (chipAtNewPosition != string.Empty && chipAtNewPosition != "+") {
+					if (chipAtNewPosition != chipValue && chipAtNewPosition != chipValue.ToLower ()) {
 						numOfChipsBy++;
 					}
 				}
@@ -277,13 +284,15 @@ public class Computer {
 		} else {
 			string chipValue = currentState [chip / 10, chip % 10];
 			Debug.Log("pos:" + pos + " chip:" + chip);
-			// A plain jump lands two steps away, so the jumped square is the midpoint, e.g. chip
-			// 53 to pos 31 gives 42.
-			int midChipPos = (pos - chip) / 2 + chip;
-			Debug.Log("midChipPos: " + midChipPos);
-			string oppChip = currentState [midChipPos / 10, midChipPos % 10];
-			if (oppChip != chipValue) {
-				canTake = true;
+			// A plain jump lands two diagonal steps away, over an opponent's chip on the midpoint,
+			// e.g. chip 53 to pos 31 jumps 42.
+			if (Mathf.Abs (pos / 10 - chip / 10) == 2 && Mathf.Abs (pos % 10 - chip % 10) == 2) {
+				int midChipPos = (pos - chip) / 2 + chip;
+				Debug.Log("midChipPos: " + midChipPos);
+				string oppChip = currentState [midChipPos / 10, midChipPos % 10];
+				if (oppChip != "+" && oppChip.ToLower () != chipValue) {
+					canTake = true;
+				}
 			}
 		}
 		return canTake;
@@ -309,8 +318,8 @@ public class Computer {
 			while (newPosition != pos) {
 				newPosition += addedNumber;
 				string chipAtNewPosition = currentState [newPosition / 10, newPosition % 10];
-				if (chipAtNewPosition != string.Empty || chipAtNewPosition != "+") {
-					if (chipAtNewPosition != chipValue || chipAtNewPosition != chipValue.ToLower ()) {
+				if (chipAtNewPosition != string.Empty && chipAtNewPosition != "+") {
+					if (chipAtNewPosition != chipValue && chipAtNewPosition != chipValue.ToLower ()) {
 						getChipPosition = newPosition;
 					}
 				}

@@ -226,6 +226,10 @@ public class DumbAI {
 										}
 									}
 								}
+								// The scan of a diagonal stops at the first chip it meets.
+								if (chipPositions [temp / 10, temp % 10] != "+") {
+									break;
+								}
 								temp += direction;
 							}
 							multiplier++;

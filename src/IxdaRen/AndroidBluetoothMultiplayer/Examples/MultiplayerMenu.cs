@@ -413,7 +413,7 @@ PassingValues.GameMode = string.Empty;
 				
 				// Random.Range with ints leaves out its upper bound, so this gives 1 to 7. Values
 				// 5 to 7 give "2 Player" (3 of 7) and 1 to 4 give "1 Player" (4 of 7).
-				int randomStart = Random.Range (1, 8);
+				int randomStart = UnityEngine.Random.Range (1, 8);
 				if(randomStart > 4){
 					PassingValues.startingTurn = "2 Player";
 					starting = "2 Player";
