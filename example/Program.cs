@@ -74,17 +74,17 @@ public static class Program
 
 	/// <summary>
 	/// The scene's name, its active objects, the text each text mesh shows and the sprite each
-	/// sprite shows; the board's own objects are drawn as the board.
+	/// sprite shows; the tiles and chips are drawn as the board.
 	/// </summary>
 	public static string screen ()
 	{
 		StringBuilder s = new StringBuilder ("== " + Application.loadedLevelName + "\nobjects:");
 		foreach (GameObject o in Object.FindObjectsOfType (typeof (GameObject)))
-			if (o.GetComponentInParent<GameBoard> () == null || o.GetComponent<GameBoard> () != null)
+			if (o.GetComponentInParent<Tile> () == null && o.GetComponentInParent<Chip> () == null)
 				s.Append (" " + o.name);
 		Dictionary<GameObject, string> shown = new Dictionary<GameObject, string> ();
 		foreach (tk2dTextMesh mesh in Object.FindObjectsOfType (typeof (tk2dTextMesh))) {
-			if (mesh.GetComponentInParent<GameBoard> () == null)
+			if (mesh.GetComponentInParent<Tile> () == null && mesh.GetComponentInParent<Chip> () == null)
 				s.Append ("\n" + mesh.name + ": " + mesh.shownText);
 			else if (mesh.transform.parent != null)
 				shown [mesh.transform.parent.gameObject] = mesh.shownText;

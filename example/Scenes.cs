@@ -1,3 +1,4 @@
+using IxdaRen.AndroidBluetoothMultiplayer.Examples;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +10,8 @@ public static class Scenes
 	public static void register ()
 	{
 		Application.AddScene ("MainMenuScene", mainMenuScene);
-		Application.AddScene ("GameScene", gameScene);
+		Application.AddScene ("GameScene", () => gameBoard ());
+		Application.AddScene ("MultiplayerScene", multiplayerScene);
 	}
 
 	static void mainMenuScene ()
@@ -31,14 +33,40 @@ public static class Scenes
 		}
 	}
 
-	static void gameScene ()
+	/// <summary>
+	/// MultiplayerMenu's panels; the room's Room opens the hidden board once both players are there.
+	/// </summary>
+	static void multiplayerScene ()
 	{
-		text ("time", "0:00").AddComponent<GameTime> ();
+		GameObject menuObject = new GameObject ("MultiplayerMenu");
+		menuObject.AddComponent<NetworkView> ();
+		MultiplayerMenu menu = menuObject.AddComponent<MultiplayerMenu> ();
+		menu.hostAndJoin = panel ("hostAndJoin", true);
+		menu.gameMode = panel ("gameMode", false);
+		menu.room = panel ("room", false);
+		menu.room.AddComponent<NetworkView> ();
+		Room room = menu.room.AddComponent<Room> ();
+		room.room = menu.room;
+		room.hostPlayer = text ("hostPlayer", "", menu.room);
+		room.challenger = text ("challenger", "", menu.room);
+		room.loading = text ("loading", "", menu.room);
+		room.mode = text ("mode", "", menu.room);
+		GameBoard board = gameBoard ();
+		board.gameObject.AddComponent<NetworkView> ();
+		board.turnText = text ("turn", "", board.gameObject);
+		board.gameObject.SetActive (false);
+		room.GameBoard = board.gameObject;
+	}
+
+	static GameBoard gameBoard ()
+	{
 		GameBoard board = new GameObject ("GameBoard").AddComponent<GameBoard> ();
-		board.playerScore = text ("playerScore", "0");
+		text ("time", "0:00", board.gameObject).AddComponent<GameTime> ();
+		board.playerScore = text ("playerScore", "0", board.gameObject);
 		board.playerScore.AddComponent<ChangeText> ();
-		board.computerScore = text ("computerScore", "0");
+		board.computerScore = text ("computerScore", "0", board.gameObject);
 		board.computerScore.AddComponent<ChangeText> ();
+		return board;
 	}
 
 	static GameObject panel (string name, bool shown)
@@ -48,9 +76,10 @@ public static class Scenes
 		return panel;
 	}
 
-	static GameObject text (string name, string shown)
+	static GameObject text (string name, string shown, GameObject parent)
 	{
 		GameObject text = new GameObject (name);
+		text.transform.parent = parent.transform;
 		text.AddComponent<tk2dTextMesh> ().text = shown;
 		return text;
 	}

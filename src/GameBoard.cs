@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Lays out the tiles and chips for PassingValues.GameMode, takes the player's moves and gives the
-/// computer its turn. Squares and chip codes are those of Computer.
+/// computer its turn. Squares and chip codes are those of Computer. Over the network there is no
+/// computer: the host plays "p", the joining side "c", and each move goes to the other board.
 /// </summary>
 public class GameBoard : MonoBehaviour 
 {
@@ -19,6 +20,7 @@ public class GameBoard : MonoBehaviour
 
 	public GameObject playerScore;
 	public GameObject computerScore;
+	public GameObject turnText;
 
 	// The operation on each playable square of rows 0 to 7, left to right.
 	static string[] operations = {
@@ -31,11 +33,18 @@ public class GameBoard : MonoBehaviour
 	static string[] radicals = { "√1", "√2", "√3", "√4", "√5", "√6", "√7", "√8", "√9", "√10", "√11", "√12" };
 
 	string turn = "p";
+	string mySide = "p";
+	bool multiplayer;
 	bool gameOver;
 
 	void Start ()
 	{
 		GameTime.Time = 0;
+		multiplayer = Network.isServer || Network.isClient;
+		if (multiplayer) {
+			mySide = PassingValues.MyNaming == "1 Player" ? "p" : "c";
+			turn = PassingValues.startingTurn == "1 Player" ? "p" : "c";
+		}
 		chipPositions = new string[8, 8];
 		chips = new GameObject[8, 8];
 		tiles = new GameObject[8, 8];
@@ -102,14 +111,17 @@ public class GameBoard : MonoBehaviour
 
 	/// <summary>
 	/// Runs every frame while the game runs: the clock goes on and, on its turn, the computer
-	/// moves.
+	/// moves; over the network the turn text names the player to move.
 	/// </summary>
 	void Update ()
 	{
 		if (gameOver)
 			return;
 		GameTime.Time += Time.deltaTime;
-		if (turn == "c") {
+		if (multiplayer) {
+			turnText.GetComponent<tk2dTextMesh> ().text = turn == mySide ? PassingValues.MyNaming : PassingValues.OpponentNaming;
+			turnText.GetComponent<tk2dTextMesh> ().Commit ();
+		} else if (turn == "c") {
 			int[] move = DumbAI.computerMove ();
 			// DumbAI leaves the move at {0, 0, 0, 0} when it finds none.
 			if (move [0] == move [1])
@@ -126,7 +138,7 @@ public class GameBoard : MonoBehaviour
 	public void playerMove (int from, int to)
 	{
 		int take = -1;
-		if (gameOver || turn != "p") {
+		if (gameOver || turn != mySide) {
 			Debug.Log ("Not your turn");
 			return;
 		}
@@ -149,6 +161,17 @@ public class GameBoard : MonoBehaviour
 			}
 			take = Computer.chipToTake (from, to, chipPositions);
 		}
+		if (multiplayer)
+			networkView.RPC ("moveChip", RPCMode.Others, from, to, take);
+		makeMove (from, to, take);
+	}
+
+	/// <summary>
+	/// The other player's move, carried out here as there.
+	/// </summary>
+	[RPC]
+	void moveChip (int from, int to, int take)
+	{
 		makeMove (from, to, take);
 	}
 
@@ -190,7 +213,7 @@ public class GameBoard : MonoBehaviour
 				anotherMovesList.Add (new int[] { to, pos, Computer.chipToTake (to, pos, chipPositions) - pos });
 		if (anotherMovesList.Count == 0) {
 			turn = turn == "p" ? "c" : "p";
-			if (turn == "p" && Computer.generateMoves ("player", chipPositions).Count == 0)
+			if ((turn == "p" || multiplayer) && Computer.generateMoves (turn == "p" ? "player" : "opponent", chipPositions).Count == 0)
 				endGame ();
 		}
 	}
