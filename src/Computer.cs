@@ -41,21 +41,22 @@ public class Computer {
 
 	public static string[,] MaxMove(string[,] boardState) {
 		string[,] bestMove = null;
-		// depth is static and only ever incremented, so it counts every node visited, not the
-		// current ply. Once it passes 3 every later loop returns its best so far.
+		// depth is the ply of this board: raised on the way down and lowered on every return, so
+		// a board past ply 3 is returned as it stands, to be scored.
 		depth++;
 		List<Moves> moves = generateMoves ("opponent", boardState);
 		foreach (Moves m in moves) {
 			if (depth > 3) {
-				return bestMove;
+				depth--;
+				return boardState;
 			}
 			string[,] evaluated = MinMove (m.move);
-			// Value(null) is -100, so the first evaluated board replaces a null bestMove whenever
-			// it scores above -100.
-			if (Value (evaluated) > Value (bestMove)) {
+			// The first evaluated board is kept whatever it scores, then any that scores higher.
+			if (bestMove == null || Value (evaluated) > Value (bestMove)) {
 				bestMove = evaluated;
 			}
 		}
+		depth--;
 		return bestMove;
 	}
 
@@ -65,15 +66,16 @@ public class Computer {
 		List<Moves> moves = generateMoves ("player", boardState);
 		foreach (Moves m in moves) {
 			if (depth > 3) {
-				return bestMove;
+				depth--;
+				return boardState;
 			}
 			string[,] evaluated = MaxMove (m.move);
-			// Uses the same greater-than comparison as MaxMove, so this level also keeps the board
-			// with the highest computer-minus-player score.
-			if (Value (evaluated) > Value (bestMove)) {
+			// The player's best reply is the board with the lowest computer-minus-player score.
+			if (bestMove == null || Value (evaluated) < Value (bestMove)) {
 				bestMove = evaluated;
 			}
 		}
+		depth--;
 		return bestMove;
 	}
 
@@ -274,10 +276,13 @@ public class Computer {
 				if (chipAtNewPosition != string.Empty && chipAtNewPosition != "+") {
 					if (chipAtNewPosition != chipValue && chipAtNewPosition != chipValue.ToLower ()) {
 						numOfChipsBy++;
+					} else {
+						// A chip of the king's own side blocks the path.
+						return false;
 					}
 				}
 			}
-			// A king capture is allowed only when exactly one square on the path is counted.
+			// A king capture is allowed only when exactly one opponent's chip is on the path.
 			if (numOfChipsBy > 0 && numOfChipsBy < 2) {
 				canTake = true;
 			}

@@ -174,9 +174,7 @@ public class DumbAI {
 							//Goes backwards with cPosition
 							temp += direction;
 							while (isInBound (temp)) {
-								// The next square along must also be on the board, so the last
-								// square of a diagonal is never considered.
-								if (isInBound(temp) && isInBound(temp + direction)) {
+								if (isInBound(temp)) {
 									if (chipPositions [temp / 10, temp % 10] == "p" || chipPositions [temp / 10, temp % 10] == "P") { // Enemy found on left diag
 										int newTilePos = temp;
 										newTilePos += direction; //Got another try to go forward to the block if possible

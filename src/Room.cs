@@ -28,13 +28,13 @@ public class Room : MonoBehaviour
 			Application.LoadLevel ("MainMenuScene");
 		}
 
-		// Until the owner has chosen a mode, the owner's side also sends clientPresent.
+		// Only the other side sends clientPresent.
 		if(networkView.isMine && PassingValues.GameMode != string.Empty)
 		{
 			networkView.RPC ("gameMode", RPCMode.All, PassingValues.GameMode);
 			networkView.RPC ("hostPresent", RPCMode.All);
 		}
-		else{
+		else if(!networkView.isMine){
 
 			networkView.RPC ("clientPresent", RPCMode.All);
 

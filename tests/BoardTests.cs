@@ -134,6 +134,7 @@ public class BoardTests
 		Assert.Equal (44, Computer.chipToTake (77, 33, state));
 		Assert.False (Computer.canTakeChip (77, 66, state));
 		Assert.False (Computer.canTakeChip (77, 71, state));
+		Assert.False (Computer.canTakeChip (70, 43, Game.board ("P70", "p61", "c52")));
 	}
 
 	[Fact]
@@ -147,11 +148,23 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void theComputersDamaStopsAtTheFirstChipOnADiagonal ()
+	public void theComputersDamaScansEachDiagonalUpToAChipOrTheEdge ()
 	{
 		GameBoard.chipPositions = Game.board ("C70", "p61", "p52");
 		GameBoard.anotherMovesList.Clear ();
 		int[] move = DumbAI.computerMove ();
 		Assert.Equal (move [0], move [1]);
+		GameBoard.chipPositions = Game.board ("C16", "p25", "p34");
+		Assert.Contains (DumbAI.computerMove () [1], new[] { 5, 7, 27 });
+	}
+
+	[Fact]
+	public void theSearchLooksAheadAndThePlayerRepliesWithItsBest ()
+	{
+		string[,] state = Game.board ("p21", "c76");
+		Computer.depth = -1;
+		Assert.NotNull (Computer.MinMax (state));
+		Computer.depth = 2;
+		Assert.Equal ("p", Computer.MinMove (state) [3, 0]);
 	}
 }
