@@ -96,8 +96,8 @@ public class MainMenu : MonoBehaviour
 			tutorialId +=1;
 		}
 
-		int spriteID2 = tutorial.GetComponent<tk2dSprite> ().GetSpriteIdByName (tutorialId + "");
-		tutorial.GetComponent<tk2dSprite> ().spriteId = spriteID2;
+		int spriteId = tutorial.GetComponent<tk2dSprite> ().GetSpriteIdByName (tutorialId + "");
+		tutorial.GetComponent<tk2dSprite> ().spriteId = spriteId;
 
 		Debug.Log (tutorial.GetComponent<tk2dSprite> ().spriteId);
 	}
