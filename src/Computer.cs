@@ -35,8 +35,7 @@ public class Computer {
 	public static string[,] MinMax(string[,] boardState) {
 		// The root is treated as the computer's turn, so the search starts by expanding "opponent"
 		// moves.
-		string[,] bestMove = MaxMove(boardState);
-		return bestMove;
+		return MaxMove(boardState);
 	}
 
 	public static string[,] MaxMove(string[,] boardState) {
@@ -84,7 +83,6 @@ public class Computer {
 			// A board with no moves scores -100, below any real board whose score is above -100.
 			return -100;
 		}
-		int value = 0;
 		int pPoints = 0;
 		int cPoints = 0;
 		for (int i = 0; i < boardValues.GetLength (0); i++) {
@@ -102,44 +100,40 @@ public class Computer {
 			}
 		}
 		// Positive means the computer's chips sit on heavier squares than the player's.
-		value = cPoints - pPoints;
-		return value;
+		return cPoints - pPoints;
 	}
 
 	public static List<Moves> generateMoves(string pWhosTurn, string[,] pBoard) {
 		List<Moves> moveList = new List<Moves> ();
-		// Aliases the caller's board; every candidate is built on a Clone, so the input is not
-		// modified.
-		string[,] tempCBoard = pBoard;
+		// Every candidate is built on a Clone, so the input is not modified.
 		List<int> available = new List<int> ();
-		for (int i = 0; i < tempCBoard.GetLength (0); i++) {
-			for (int j = 0; j < tempCBoard.GetLength (1); j++) {
-				if (tempCBoard [i, j] == "+") {
+		for (int i = 0; i < pBoard.GetLength (0); i++) {
+			for (int j = 0; j < pBoard.GetLength (1); j++) {
+				if (pBoard [i, j] == "+") {
 					Debug.Log ("i*10: " + i * 10 + "+ x: " + j + " = " + (i * 10 + j));
 					// Empty squares are stored in the same row * 10 + column code, e.g. row 3,
 					// column 4 gives 34.
-					int temp = i * 10 + j;
-					available.Add (temp);
+					available.Add (i * 10 + j);
 				}
 			}
 		}
 		if (pWhosTurn == "player") {
-			for (int i = 0; i < tempCBoard.GetLength (0); i++) {
-				for (int j = 0; j < tempCBoard.GetLength (1); j++) {
-					if (tempCBoard [i, j] == "p" || tempCBoard [i, j] == "P") {
+			for (int i = 0; i < pBoard.GetLength (0); i++) {
+				for (int j = 0; j < pBoard.GetLength (1); j++) {
+					if (pBoard [i, j] == "p" || pBoard [i, j] == "P") {
 						foreach (int pos in available) {
-							if (canMove(i * 10 + j, pos, tempCBoard)) {
-								string[,] newBoard = (string[,]) tempCBoard.Clone ();
+							if (canMove(i * 10 + j, pos, pBoard)) {
+								string[,] newBoard = (string[,]) pBoard.Clone ();
 								string temp = newBoard [i, j];
 								newBoard [i, j] = "+";
 								newBoard [pos / 10, pos % 10] = temp;
 								Moves m = new Moves ();
 								m.move = newBoard;
 								moveList.Add (m);
-							} else if (canTakeChip(i * 10 + j, pos, tempCBoard)) {
-								string[,] newBoard = (string[,]) tempCBoard.Clone ();
+							} else if (canTakeChip(i * 10 + j, pos, pBoard)) {
+								string[,] newBoard = (string[,]) pBoard.Clone ();
 								string temp = newBoard [i, j];
-								int takeChip = chipToTake (i * 10 + j, pos, tempCBoard);
+								int takeChip = chipToTake (i * 10 + j, pos, pBoard);
 								// The captured square is cleared before the mover lands, so a
 								// capture of the landing square itself would still leave the mover
 								// there.
@@ -155,23 +149,23 @@ public class Computer {
 				}
 			}
 		} else if (pWhosTurn == "opponent") {
-			for (int i = 0; i < tempCBoard.GetLength (0); i++) {
-				for (int j = 0; j < tempCBoard.GetLength (1); j++) {
-					if (tempCBoard [i, j] == "c" || tempCBoard [i, j] == "C") {
+			for (int i = 0; i < pBoard.GetLength (0); i++) {
+				for (int j = 0; j < pBoard.GetLength (1); j++) {
+					if (pBoard [i, j] == "c" || pBoard [i, j] == "C") {
 						for (int n = 0; n < available.Count; n++) {
 							Debug.Log ("Available: " + available [n]);
-							if (canMove (i * 10 + j, available[n], tempCBoard)) {
-								string[,] newBoard = (string[,]) tempCBoard.Clone ();
+							if (canMove (i * 10 + j, available[n], pBoard)) {
+								string[,] newBoard = (string[,]) pBoard.Clone ();
 								string temp = newBoard [i, j];
 								newBoard [i, j] = "+";
 								newBoard [available [n] / 10, available[n] % 10] = temp;
 								Moves m = new Moves ();
 								m.move = newBoard;
 								moveList.Add (m);
-							} else if (canTakeChip(i * 10 + j, available[n], tempCBoard)) {
-								string[,] newBoard = (string[,]) tempCBoard.Clone ();
+							} else if (canTakeChip(i * 10 + j, available[n], pBoard)) {
+								string[,] newBoard = (string[,]) pBoard.Clone ();
 								string temp = newBoard [i, j];
-								int takeChip = chipToTake (i * 10 + j, available[n], tempCBoard);
+								int takeChip = chipToTake (i * 10 + j, available[n], pBoard);
 								newBoard [takeChip / 10, takeChip % 10] = "+";
 								newBoard [i, j] = "+";
 								newBoard [available[n] / 10, available[n] % 10] = temp;
