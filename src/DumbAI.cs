@@ -30,8 +30,7 @@ public class DumbAI {
 		// When GameBoard.anotherMovesList has entries, only those moves are scored and normal move
 		// search is skipped.
 		if (GameBoard.anotherMovesList.Count > 0) {
-			List<int[]> anotherMovesCopy = GameBoard.anotherMovesList;
-			foreach (int[] move in anotherMovesCopy) {
+			foreach (int[] move in GameBoard.anotherMovesList) {
 				Debug.Log ("move[0] : " + move [0]);
 				double chipValue = GameBoard.chips [move[0] / 10, move[0] % 10].GetComponent<Chip> ().getChipValue ();
 				// move[1] + move[2] gives the square of the chip being captured.
